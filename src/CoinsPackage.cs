@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CoinsPackage{
+
+	public string name;
+	public string SKU_ID;
+	
+	public string price;
+	public int amount;
+	public int GAPrice;
+
+}

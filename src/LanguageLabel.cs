@@ -1,0 +1,100 @@
+using UnityEngine;
+
+public class LanguageLabel : MonoBehaviour 
+{
+	public int TextID;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		UILabel myLabel = GetComponent<UILabel>();
+		GameManager.Instance.LanguageChanged+=gameManager_LanguageChanged;
+	
+		string text = myLabel.text;
+		
+		// TextID 0 means keep the label's authored text and only restyle it.
+		if(TextID!=0)
+			text=GameManager.Instance.languageData.GetTextForID(TextID,GameManager.Instance.UserData.user.LanguageSelected);
+		
+
+		if(GameManager.Instance.UserData.user.LanguageSelected == User.Languages.Arabic)
+		{
+			myLabel.font=GameManager.Instance.ArabicFont.GetComponent<UIFont>();
+			// Reshapes the Arabic letters for display. The flags are passed as they stand to
+			// ArabicSupport.
+			text=ArabicSupport.ArabicFixer.Fix(text,false,true);
+		}
+		else
+		{
+			myLabel.font=GameManager.Instance.EnglishFont.GetComponent<UIFont>();
+			// Only label text left unchanged (TextID 0) is converted; text looked up from
+			// languageData is shown as stored.
+			if (text == myLabel.text) // Change text to Western Arabic Numerals.
+			{
+				text=ConvertToWesternArabicNumerals(text);
+			}
+		}
+		myLabel.text=text;
+	}
+
+	/// <summary>
+	/// Repeats the Start logic on each language change. The subscription is never removed, so a
+	/// destroyed label would stay hooked to GameManager.
+	/// </summary>
+	void gameManager_LanguageChanged (object sender, System.EventArgs e)
+	{
+		UILabel myLabel = GetComponent<UILabel>();
+		
+		string text = myLabel.text;
+		
+		if(TextID!=0)
+			text=GameManager.Instance.languageData.GetTextForID(TextID,GameManager.Instance.UserData.user.LanguageSelected);
+		
+		
+		if(GameManager.Instance.UserData.user.LanguageSelected == User.Languages.Arabic)
+		{
+			myLabel.font=GameManager.Instance.ArabicFont.GetComponent<UIFont>();
+			text=ArabicSupport.ArabicFixer.Fix(text,false,true);
+		}
+		else
+		{
+			myLabel.font=GameManager.Instance.EnglishFont.GetComponent<UIFont>();
+			if (text == myLabel.text) // Change text to Western Arabic Numerals.
+			{
+				text=ConvertToWesternArabicNumerals(text);
+			}
+		}
+		myLabel.text=text;
+	}
+
+	public string ConvertToWesternArabicNumerals(string input)
+	{
+
+		System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
+		System.Text.Decoder utf8Decode = encoding.GetDecoder();
+		System.Text.StringBuilder Final_Output = new System.Text.StringBuilder();
+		char[] unknownConvertedChar = new char[1];
+		
+		char[] inputString = input.ToCharArray();
+		
+		foreach (char item in inputString)
+		{
+			if (char.IsDigit(item))
+			{
+				// GetNumericValue returns a double, so any Unicode digit is appended as its value
+				// in 0-9, for example an Arabic-Indic five becomes "5".
+				Final_Output.Append(char.GetNumericValue(item));	
+			}
+			else
+			{
+				Final_Output.Append(item);
+			}
+		}
+		
+		
+		return Final_Output.ToString();
+	}
+
+
+
+}
