@@ -20,6 +20,7 @@ public class FireSpitter : MonoBehaviour
 	{
 		FireParticles.Play();
 		FireParticles.collider.enabled = true;
+		StartCoroutine(SpitFire());
 	}
 
 	IEnumerator SpitFire()
@@ -39,6 +40,10 @@ public class FireSpitter : MonoBehaviour
 				playingAudio = false;
 				FireParticles.Play();
 				FireParticles.collider.enabled = true;
+			}
+			else
+			{
+				yield return null;
 			}
 		}
 	}

@@ -686,6 +686,19 @@ public class GameManager : MonoBehaviour
         NGUITools.PlaySound(BuyCoinsAudio);
     }
 
+    /// <summary>
+    /// The billing plug-in reports each package bought or restored here: the no-ads package removes
+    /// the ads, any other credits its coins.
+    /// </summary>
+    void PurchaseSucceeded(string sku)
+    {
+        if (coinsData[sku].name == "mhawish_noads")
+            PlayerPrefs.SetInt("RemovedAds", 1);
+        else
+            CoinsCollected += coinsData[sku].amount;
+        BoughtCoins();
+    }
+
     public void RestorePurchases()
     {
         SmartIAP.Instance().RestoreCompletedTransactions();
@@ -725,6 +738,7 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        SmartIAP.PurchaseSucceeded = PurchaseSucceeded;
         if (GameObject.Find("GameCenter") == null)
         {
             GameObject o = Instantiate(gameCenter) as GameObject;

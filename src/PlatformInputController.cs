@@ -842,6 +842,8 @@ public class PlatformInputController : MonoBehaviour
 			{
                 NGUITools.PlaySound(OutOfFuelAudio);
 				emptyFuel = true;
+				motor.flying = false;
+				Carpet.SetActive(false);
 			}
 		}
 

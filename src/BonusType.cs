@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum BonusType
+{
+	Gold100,
+	Gold500,
+	Souls3,
+	Souls1
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PointTypeEnum
+{
+	Ground,
+	Jump,
+	DoubleJump,
+	Fly
+}
