@@ -34,8 +34,8 @@ public static class Program
 			case "down": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest), true); break;
 			case "up": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest), false); break;
 			case "axis":
-				string[] axis = rest.Split(' ');
-				Host.Axis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
+				int cut = rest.LastIndexOf(' ');
+				Host.Axis(rest.Substring(0, cut), float.Parse(rest.Substring(cut + 1), CultureInfo.InvariantCulture));
 				break;
 			case "click": Press(rest, UIButtonMessage.Trigger.OnPress, UIButtonMessage.Trigger.OnRelease, UIButtonMessage.Trigger.OnClick); break;
 			case "press": Press(rest, UIButtonMessage.Trigger.OnPress); break;
@@ -48,12 +48,15 @@ public static class Program
 		}
 	}
 
-	/// <summary>As an NGUI button: an active button whose collider is enabled sends its messages for these touches.</summary>
+	/// <summary>As an NGUI button: an active button on the screen (960 x 640 around the origin, not scaled to nothing)
+	/// whose collider is enabled sends its messages for these touches.</summary>
 	public static void Press(string button, params UIButtonMessage.Trigger[] touches)
 	{
 		foreach (GameObject go in Host.Objects)
 		{
+			Vector3 p = go.transform.position;
 			if (go.name != button || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) continue;
+			if (Math.Abs(p.x) > 480 || Math.Abs(p.y) > 320 || go.transform.lossyScale.x == 0) continue;
 			foreach (UIButtonMessage.Trigger touch in touches)
 				foreach (UIButtonMessage m in go.GetComponents<UIButtonMessage>())
 					if (m.trigger == touch) m.Send();

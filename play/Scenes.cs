@@ -236,6 +236,7 @@ public static class Scenes
 		gm.ShopBG = Make("ShopBG", t);
 		Tween(gm.ShopBG.AddComponent<TweenScale>(), Vector3.zero, Vector3.one, 2, 3);
 		Tween(gm.ShopBG.AddComponent<TweenPosition>(), new Vector3(0, -600, 0), Vector3.zero, 2, 3);
+		gm.ShopUI.transform.localScale = gm.ShopBG.transform.localScale = Vector3.zero;
 		gm.ShopButtons = Make("ShopButtons", gm.ShopUI.transform);
 		Tween(gm.ShopButtons.AddComponent<TweenAlpha>(), 0, 1, 3.5f, 0.5f);
 		Transform shop = gm.ShopButtons.transform;

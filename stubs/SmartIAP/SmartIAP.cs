@@ -25,7 +25,8 @@ public class SmartIAP
 
 	public void RestoreCompletedTransactions()
 	{
-		Debug.Log("SmartIAP: restore found " + bought.Count + " purchase(s)");
+		if (!paying) { Debug.Log("SmartIAP: restore found nothing, no store here"); return; }
+		Debug.Log("SmartIAP: restored " + bought.Count + " purchase(s)");
 		foreach (string sku in bought) if (PurchaseSucceeded != null) PurchaseSucceeded(sku);
 	}
 }
