@@ -36,6 +36,7 @@ public class RunTests
 
 			game.Do("press Jump", "wait 0.1", "release Jump", "wait 0.5", "press Jump", "wait 0.1", "release Jump");
 			Assert.Equal("SecondJump", game.Animator.lastTrigger);
+			Assert.InRange(game.Motor.movement.velocity.y, 30, 34);
 			game.Do("wait 0.5");
 			float apex = game.Runner.transform.position.y;
 			Assert.True(apex > 16);
