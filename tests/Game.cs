@@ -69,5 +69,6 @@ public sealed class Game : IDisposable
 	{
 		Console.SetOut(console);
 		File.Delete(Prefs);
+		Assert.Empty(Host.Errors);
 	}
 }

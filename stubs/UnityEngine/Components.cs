@@ -104,7 +104,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public void Play() { Sound(clip, loop); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { Sound(clip, false); }
 		static void Sound(AudioClip clip, bool loop)

@@ -56,7 +56,6 @@ namespace UnityEngine
 			levelToLoad = -1;
 			foreach (GameObject go in objects.ToArray()) if (!go.destroyed && !go.transform.root.gameObject.kept) DestroyObject(go);
 			levelClock = 0;
-			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			building = true;
 			try { scenes[index].Value(); }
@@ -299,7 +298,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static int loadedLevel { get; internal set; }
 		public static void LoadLevel(string name) { Host.RequestLoad(Host.SceneIndex(name)); }
 		public static void LoadLevel(int index) { Host.RequestLoad(index); }
 		public static void LoadLevelAsync(int index) { Host.RequestLoad(index); }

@@ -62,7 +62,6 @@ namespace UnityEngine
 		public bool isStatic;
 		[NonSerialized] internal bool kept;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
