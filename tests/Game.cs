@@ -65,6 +65,25 @@ public sealed class Game : IDisposable
 		return segment;
 	}
 
+	/// <summary>The runner falls into the pit of a segment prefab, and the end of the game has time to show.</summary>
+	public void Die()
+	{
+		Controller.SendMessage("OnTriggerEnter", Terrain.Segments[5].transform.FindChild("Obstacle").collider);
+		Do("wait 0.7");
+	}
+
+	/// <summary>Plays a session of the Main scene and gives back what it saved on quitting.</summary>
+	public static string Saved(Action<Game> play)
+	{
+		using (Game game = new Game("Main"))
+		{
+			game.Do("wait 0.5");
+			play(game);
+			game.Do("quit");
+			return File.ReadAllText(game.Prefs);
+		}
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);

@@ -117,8 +117,8 @@ public class MenuTests
 		using (Game game = Game.Running())
 		{
 			game.Terrain.Checkpoint.DistanceReached = 40;
-			game.Controller.SendMessage("OnTriggerEnter", game.Terrain.Segments[5].transform.FindChild("Obstacle").collider);
-			game.Do("wait 0.7", "click ShopGO", "wait 1");
+			game.Die();
+			game.Do("click ShopGO", "wait 1");
 			Assert.Equal("1000 Gold $0.99", game.Manager.coins1Label.text);
 			Assert.Equal("No ads $0.99", game.Manager.adsLabel.text);
 			Assert.True(Camera.main.animation.isPlaying);
@@ -253,8 +253,8 @@ public class MenuTests
 	{
 		using (Game game = Game.Running())
 		{
-			game.Controller.SendMessage("OnTriggerEnter", game.Terrain.Segments[5].transform.FindChild("Obstacle").collider);
-			game.Do("wait 0.7", "click PostToFacebook");
+			game.Die();
+			game.Do("click PostToFacebook");
 			Assert.Contains("story not posted: I've just scored " + game.Label("distanceTextGameOver"), game.Log);
 			Application.LoadLevel("Main");
 			game.Do("wait 0.1", "click Leaderboard");

@@ -9,16 +9,13 @@ public class StartTests
 	[Fact]
 	public void LoaderBringsInTheGameManagerWithTheSavedProgress()
 	{
-		string prefs;
-		using (Game first = new Game("Main"))
+		string prefs = Game.Saved(first =>
 		{
-			first.Do("wait 0.5");
 			first.Manager.CoinsCollected = 1234;
 			first.Manager.Souls = 7;
 			first.Manager.Distance = 56;
-			first.Do("click SoundOnOff", "quit");
-			prefs = File.ReadAllText(first.Prefs);
-		}
+			first.Do("click SoundOnOff");
+		});
 		using (Game game = new Game("Loader", prefs))
 		{
 			game.Do("wait 0.5");
@@ -36,14 +33,7 @@ public class StartTests
 	[Fact]
 	public void ASavedValueEditedByHandReadsAsTheDefault()
 	{
-		string prefs;
-		using (Game first = new Game("Main"))
-		{
-			first.Do("wait 0.5");
-			first.Manager.CoinsCollected = 4321;
-			first.Do("quit");
-			prefs = File.ReadAllText(first.Prefs).Replace("\t4321\n", "\t9999\n");
-		}
+		string prefs = Game.Saved(first => first.Manager.CoinsCollected = 4321).Replace("\t4321\n", "\t9999\n");
 		using (Game game = new Game("Main", prefs))
 		{
 			game.Do("wait 0.5");

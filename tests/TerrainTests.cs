@@ -91,12 +91,6 @@ public class TerrainTests
 		}
 	}
 
-	static void Die(Game game)
-	{
-		game.Controller.SendMessage("OnTriggerEnter", game.Terrain.Segments[5].transform.FindChild("Obstacle").collider);
-		game.Do("wait 0.7");
-	}
-
 	[Fact]
 	public void RestartingFromTheCheckpointCostsFibonacciSoulsAndTooFewOpensTheShop()
 	{
@@ -106,7 +100,7 @@ public class TerrainTests
 			int[] souls = { 9, 8, 6, 3 }, required = { 1, 2, 3, 5 };
 			for (int i = 0; i < 4; i++)
 			{
-				Die(game);
+				game.Die();
 				game.Do("click RestartFromCheckpoint", "wait 0.1");
 				Assert.Equal(souls[i], game.Manager.Souls);
 				Assert.Equal(required[i], game.Manager.RequiredSouls);
@@ -115,7 +109,7 @@ public class TerrainTests
 				game.Do("wait 2");
 				Assert.True(game.Runner.transform.position.x > 5);
 			}
-			Die(game);
+			game.Die();
 			game.Do("click RestartFromCheckpoint", "wait 0.1");
 			Assert.Equal(3, game.Manager.Souls);
 			Assert.True(game.Manager.ShopUI.GetComponent<TweenScale>().enabled);
@@ -130,7 +124,7 @@ public class TerrainTests
 			game.Terrain.Checkpoint.DistanceReached = 40;
 			game.Manager.RequiredSouls = 90;
 			Assert.False(Game.Find("RequiredSouls").activeSelf);
-			Die(game);
+			game.Die();
 			Assert.Equal(Vector3.zero, game.Manager.GameOverWindow.transform.localPosition);
 		}
 	}
@@ -142,7 +136,7 @@ public class TerrainTests
 		{
 			game.Terrain.Checkpoint.DistanceReached = 40;
 			game.Manager.RequiredSouls = 3;
-			Die(game);
+			game.Die();
 			game.Do("click RestartFromBegining", "wait 0.1");
 			Assert.Equal(0, game.Terrain.Checkpoint.DistanceReached);
 			Assert.Equal(1, game.Manager.RequiredSouls);
@@ -150,7 +144,7 @@ public class TerrainTests
 			Assert.Equal(1, game.Terrain.GeneratedPlatforms[0].PlatformID);
 
 			GameManager before = game.Manager;
-			Die(game);
+			game.Die();
 			game.Do("click Restart", "wait 0.1");
 			Assert.NotSame(before, game.Manager);
 			Assert.True(before == null);

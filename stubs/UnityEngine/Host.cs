@@ -39,7 +39,7 @@ namespace UnityEngine
 		public static void Reset(string playerPrefsPath)
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyObject(go);
-			invokes.Clear(); routines.Clear(); Errors.Clear(); Drawn.Clear();
+			invokes.Clear(); routines.Clear(); Errors.Clear(); Drawn.Clear(); GUI.clicked = null;
 			clock = levelClock = 0; frame = 0; levelToLoad = -1; Quitted = false;
 			Time.timeScale = 1; AudioListener.volume = 1;
 			Input.Clear();
