@@ -60,8 +60,7 @@ namespace UnityEngine
 			building = true;
 			try { scenes[index].Value(); }
 			finally { building = false; }
-			foreach (GameObject go in objects.ToArray())
-				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Wake(b);
+			foreach (GameObject go in objects.ToArray()) if (go.activeInHierarchy) WakeOwn(go);
 		}
 
 		/// <summary>Runs frames for the given seconds of real time.</summary>
@@ -179,8 +178,13 @@ namespace UnityEngine
 		static void WakeObject(GameObject go)
 		{
 			if (!go.activeInHierarchy) return;
-			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Wake(b);
+			WakeOwn(go);
 			foreach (Transform child in go.transform) WakeObject(child.gameObject);
+		}
+
+		static void WakeOwn(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Wake(b);
 		}
 
 		static void SleepObject(GameObject go)

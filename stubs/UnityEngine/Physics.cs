@@ -82,10 +82,11 @@ namespace UnityEngine
 		static readonly HashSet<int> ignored = new HashSet<int>();
 		static HashSet<long> touching = new HashSet<long>();
 
+		static int LayerPair(int a, int b) { return System.Math.Min(a, b) * 32 + System.Math.Max(a, b); }
+
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{
-			int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
-			if (ignore) ignored.Add(key); else ignored.Remove(key);
+			if (ignore) ignored.Add(LayerPair(layer1, layer2)); else ignored.Remove(LayerPair(layer1, layer2));
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -121,8 +122,7 @@ namespace UnityEngine
 				foreach (Collider b in live)
 				{
 					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
-					int la = a.gameObject.layer, lb = b.gameObject.layer;
-					if (ignored.Contains(System.Math.Min(la, lb) * 32 + System.Math.Max(la, lb)) || !a.Overlaps(b)) continue;
+					if (ignored.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b)) continue;
 					long key = a.Id < b.Id ? (long)a.Id << 32 | (uint)b.Id : (long)b.Id << 32 | (uint)a.Id;
 					if (now.Add(key) && !touching.Contains(key)) entered.Add(new Collider[] { a, b });
 				}
