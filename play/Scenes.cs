@@ -198,7 +198,12 @@ public static class Scenes
 		Button("Right", howTo.transform, howTo);
 
 		gm.Comic = Make("Comic", t);
-		for (int i = 1; i <= 2; i++) Tween(Make("Page" + i, gm.Comic.transform).AddComponent<UITexture>().gameObject.AddComponent<TweenAlpha>(), 0, 1, i - 1, 1);
+		for (int i = 1; i <= 2; i++)
+		{
+			UITexture page = Make("Page" + i, gm.Comic.transform).AddComponent<UITexture>();
+			page.alpha = 0;
+			Tween(page.gameObject.AddComponent<TweenAlpha>(), 0, 1, i - 1, 1);
+		}
 		gm.Comic.transform.FindChild("Page1").gameObject.AddComponent<LanguageTexture>().TextID = 30;
 		Button("HideComic", gm.Comic.transform, root);
 		gm.Comic.SetActive(false);
@@ -296,7 +301,11 @@ public static class Scenes
 		bonus.Gold50 = gifts[0]; bonus.Gold200 = gifts[1]; bonus.Gold1000 = gifts[2]; bonus.Soul = gifts[3];
 		bonus.Gold1Label = Label("Gold1Label", panel.transform, "+100").gameObject;
 		bonus.Gold2Label = Label("Gold2Label", panel.transform, "+500").gameObject;
-		foreach (GameObject label in new[] { bonus.Gold1Label, bonus.Gold2Label }) Tween(label.AddComponent<TweenAlpha>(), 0, 1, 0, 0.5f);
+		foreach (GameObject label in new[] { bonus.Gold1Label, bonus.Gold2Label })
+		{
+			Tween(label.AddComponent<TweenAlpha>(), 0, 1, 0, 0.5f);
+			label.GetComponent<UILabel>().alpha = 0;
+		}
 		panel.SetActive(false);
 		return panel;
 	}
@@ -356,6 +365,7 @@ public static class Scenes
 				lava.LavaBallPrefab = parent.FindChild("LavaBall").gameObject;
 				lava.force = new Vector3(-400, 1500, 0);
 				lava.radius = 80;
+				lava.CoolDownTime = 1;
 				lava.layerMask = 1 << character;
 				Make("SpinningHead", s, 20, 10, 0).AddComponent<HeadSpinners>();
 				break;
@@ -406,9 +416,11 @@ public static class Scenes
 		}
 	}
 
+	/// <summary>A pickup under its segment's CoinsGenerator, which brings it back each time the pool reuses the segment.</summary>
 	static T Item<T>(string tag, Transform s, float x, int activeTime) where T : Pickup
 	{
-		T item = Box(tag, s, x, 2, 0, 3, 3, 3, true, pickup, tag).AddComponent<T>();
+		Transform pickups = s.FindChild("Pickups") ?? Make("Pickups", s).AddComponent<CoinsGenerator>().transform;
+		T item = Box(tag, pickups, x, 2, 0, 3, 3, 3, true, pickup, tag).AddComponent<T>();
 		item.PickupActiveTime = activeTime;
 		return item;
 	}

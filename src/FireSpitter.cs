@@ -14,9 +14,10 @@ public class FireSpitter : MonoBehaviour
 	private bool playingAudio;
 		
 	/// <summary>
-	/// Hazard starts active, with fire shown and collider on.
+	/// Each time it is enabled, as when its pooled segment is spawned, the hazard starts active,
+	/// with fire shown and collider on.
 	/// </summary>
-	void Start()
+	void OnEnable()
 	{
 		FireParticles.Play();
 		FireParticles.collider.enabled = true;

@@ -570,18 +570,17 @@ public class GameManager : MonoBehaviour
             coins4Label.text += coinsData["mhawish_coins4"].price;
             adsLabel.text += coinsData["mhawish_noads"].price;
 
+            // If the store returned no price for the first pack, fixed dollar prices are appended for
+            // all five labels.
+            if (coinsData["mhawish_coins1"].price == null || coinsData["mhawish_coins1"].price == string.Empty)
+            {
+                coins1Label.text += "$0.99";
+                coins2Label.text += "$2.99";
+                coins3Label.text += "$4.99";
+                coins4Label.text += "$9.99";
+                adsLabel.text += "$0.99";
+            }
             priceAdded = true;
-        }
-
-        // If the store returned no price for the first pack, fixed dollar prices are appended for
-        // all five labels.
-        if (coinsData["mhawish_coins1"].price == null || coinsData["mhawish_coins1"].price == string.Empty)
-        {
-            coins1Label.text += "$0.99";
-            coins2Label.text += "$2.99";
-            coins3Label.text += "$4.99";
-            coins4Label.text += "$9.99";
-            adsLabel.text += "$0.99";
         }
 
 

@@ -609,6 +609,7 @@ public class PlatformInputController : MonoBehaviour
 
 	void RestartFromBegining ()
 	{
+		GameManager.Instance.PlayCheckpoint(false);
 		collider.enabled = false;
 		gameObject.layer = LayerMask.NameToLayer("IgnoreLayer");
 

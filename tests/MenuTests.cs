@@ -131,6 +131,8 @@ public class MenuTests
 			Assert.Contains("restore found nothing", game.Log);
 			Assert.Equal(Vector3.zero, game.Manager.ShopUI.transform.localScale);
 			Assert.Equal(Vector3.zero, game.Manager.CheckpointWindow.transform.localPosition);
+			game.Do("click ShopGO", "wait 1");
+			Assert.Equal("1000 Gold $0.99", game.Manager.coins1Label.text);
 		}
 	}
 
@@ -185,6 +187,7 @@ public class MenuTests
 		{
 			game.Do("wait 0.5");
 			Assert.True(game.Manager.DailyBonusPanel.activeSelf);
+			Assert.Equal(0, Game.Find("Gold1Label").GetComponent<UILabel>().alpha);
 			int coins = game.Manager.CoinsCollected, souls = game.Manager.Souls;
 			game.Do("click Chest3", "click Chest3", "click Chest3", "click Chest3");
 			Assert.Equal("Running-DailyBonus-Camel5", Game.Find("Chest3").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
@@ -237,7 +240,9 @@ public class MenuTests
 	{
 		using (Game game = new Game("Main", Game.TutorialDone))
 		{
-			game.Do("wait 0.1", "click ViewComic", "wait 2.1");
+			game.Do("wait 0.1", "click ViewComic", "wait 0.5");
+			Assert.Equal(0, Game.Find("Page2").GetComponent<UITexture>().alpha);
+			game.Do("wait 1.6");
 			Assert.True(game.Manager.Comic.activeSelf);
 			Assert.Equal(1, Game.Find("Page2").GetComponent<UITexture>().alpha);
 			game.Do("click HideComic");

@@ -98,7 +98,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void CoinsAddOneOrTwoWithDoubleCoinsAndRespawnWithTheirSegment()
+	public void CoinsAddOneOrTwoWithDoubleCoinsAndRespawnWithTheirSegmentAndItsPickups()
 	{
 		using (Game game = Game.Running())
 		{
@@ -115,11 +115,15 @@ public class RunTests
 			game.Segment(1, 2000, 1990);
 			game.Do("wait 1.5");
 			Assert.Equal(before + 15, game.Manager.CoinsCollected);
+			Collider jewel = segment.GetComponentsInChildren<CoinsPickup>()[0].collider;
+			game.Controller.SendMessage("OnTriggerEnter", jewel);
+			Assert.False(jewel.gameObject.activeSelf);
 
 			PathologicalGames.PoolManager.Pools["Segments"].Despawn(segment);
 			Transform again = game.Segment(1, 3000, 0);
 			Assert.Same(segment, again);
 			Assert.All(coins, c => Assert.True(c.gameObject.activeSelf && !c.Picked));
+			Assert.True(jewel.gameObject.activeSelf);
 		}
 	}
 

@@ -142,6 +142,9 @@ public class TerrainTests
 			Assert.Equal(1, game.Manager.RequiredSouls);
 			Assert.Equal("0", game.Label("distanceText"));
 			Assert.Equal(1, game.Terrain.GeneratedPlatforms[0].PlatformID);
+			game.Do("wait 0.5", "click RestartFromCheckpoint");
+			Assert.Equal(new Vector3(0, -800, 0), game.Manager.CheckpointWindow.transform.localPosition);
+			Assert.Contains("no button RestartFromCheckpoint can be touched", game.Log);
 
 			GameManager before = game.Manager;
 			game.Die();
@@ -219,28 +222,34 @@ public class TerrainTests
 	}
 
 	[Fact]
-	public void ALavaPitShootsPooledBalls()
+	public void ALavaPitShootsPooledBallsAtARunnerOnFootOnItsSegment()
 	{
 		using (Game game = Game.Running())
 		{
-			game.Segment(7, 1000, 1000);
+			game.Segment(7, 1000, 900);
 			game.Do("wait 3.1");
+			Assert.InRange(game.Runner.transform.position.x, 1000, 1060);
 			Assert.Contains("VolcanoAudio", game.Log);
 			GameObject ball = Game.Find("LavaBall(Clone)");
 			Assert.True(PoolManager.Pools["Segments"].IsSpawned(ball.transform));
 			Assert.True(ball.transform.position.y > 2);
-			game.Do("wait 3");
+			game.Do("wait 1");
 			Assert.Same(ball, Game.Find("LavaBall(Clone)"));
 			Assert.Equal(2, game.Count("VolcanoAudio"));
 		}
 	}
 
 	[Fact]
-	public void AFireSpitterTurnsOffAndOnAndWaitsWhilePaused()
+	public void AFireSpitterTurnsOffAndOnFromEachSpawnOfItsSegmentAndWaitsWhilePaused()
 	{
 		using (Game game = Game.Running())
 		{
-			FireSpitter spitter = game.Segment(8, 1000, 0).FindChild("FireSpitter").GetComponent<FireSpitter>();
+			Transform segment = game.Segment(8, 1000, 0);
+			FireSpitter spitter = segment.FindChild("FireSpitter").GetComponent<FireSpitter>();
+			game.Do("wait 2.1");
+			Assert.False(spitter.FireParticles.collider.enabled || spitter.FireParticles.isPlaying);
+			PoolManager.Pools["Segments"].Despawn(segment);
+			Assert.Same(segment, game.Segment(8, 1000, 0));
 			game.Do("wait 0.1");
 			Assert.True(spitter.FireParticles.collider.enabled && spitter.FireParticles.isPlaying);
 			game.Do("wait 2.1");
