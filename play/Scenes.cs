@@ -198,12 +198,7 @@ public static class Scenes
 		Button("Right", howTo.transform, howTo);
 
 		gm.Comic = Make("Comic", t);
-		for (int i = 1; i <= 2; i++)
-		{
-			UITexture page = Make("Page" + i, gm.Comic.transform).AddComponent<UITexture>();
-			page.alpha = 0;
-			Tween(page.gameObject.AddComponent<TweenAlpha>(), 0, 1, i - 1, 1);
-		}
+		for (int i = 1; i <= 2; i++) Tween(Make("Page" + i, gm.Comic.transform).AddComponent<UITexture>().gameObject.AddComponent<TweenAlpha>(), 0, 1, i - 1, 1);
 		gm.Comic.transform.FindChild("Page1").gameObject.AddComponent<LanguageTexture>().TextID = 30;
 		Button("HideComic", gm.Comic.transform, root);
 		gm.Comic.SetActive(false);
@@ -296,16 +291,11 @@ public static class Scenes
 			gifts[i] = Sprite(names[i], panel.transform, "Running-DailyBonus-" + names[i]).gameObject;
 			gifts[i].AddComponent<Bonus>().bonusType = (BonusType)i;
 			Tween(gifts[i].AddComponent<TweenAlpha>(), 0, 1, 0, 0.5f);
-			gifts[i].GetComponent<UISprite>().alpha = 0;
 		}
 		bonus.Gold50 = gifts[0]; bonus.Gold200 = gifts[1]; bonus.Gold1000 = gifts[2]; bonus.Soul = gifts[3];
 		bonus.Gold1Label = Label("Gold1Label", panel.transform, "+100").gameObject;
 		bonus.Gold2Label = Label("Gold2Label", panel.transform, "+500").gameObject;
-		foreach (GameObject label in new[] { bonus.Gold1Label, bonus.Gold2Label })
-		{
-			Tween(label.AddComponent<TweenAlpha>(), 0, 1, 0, 0.5f);
-			label.GetComponent<UILabel>().alpha = 0;
-		}
+		foreach (GameObject label in new[] { bonus.Gold1Label, bonus.Gold2Label }) Tween(label.AddComponent<TweenAlpha>(), 0, 1, 0, 0.5f);
 		panel.SetActive(false);
 		return panel;
 	}
@@ -491,8 +481,11 @@ public static class Scenes
 		return tween;
 	}
 
+	/// <summary>A widget of the tween's own object starts at from, as the scene shows it before the tween plays.</summary>
 	static TweenAlpha Tween(TweenAlpha tween, float from, float to, float delay, float duration)
 	{
+		UIWidget widget = tween.GetComponent<UIWidget>();
+		if (widget != null) widget.alpha = from;
 		tween.from = from;
 		tween.to = to;
 		tween.delay = delay;
