@@ -10,21 +10,15 @@ public class ChartboostAd
 
 	public static ChartboostAd Instance() { return instance ?? (instance = new ChartboostAd()); }
 
-	static void Interstitial(string call, string location)
+	/// <summary>Prints the call and answers it with its failure event.</summary>
+	static void Fail(string call, string location, Action<string, string> failed)
 	{
 		Debug.Log("Chartboost: " + call + " (" + location + ")");
-		if (ChartboostAdAgent.OnFailedToReceiveAdInterstitial != null) ChartboostAdAgent.OnFailedToReceiveAdInterstitial(location, NoService);
+		if (failed != null) failed(location, NoService);
 	}
-	static void MoreApps(string call)
-	{
-		Debug.Log("Chartboost: " + call);
-		if (ChartboostAdAgent.OnFailedToReceiveAdMoreApps != null) ChartboostAdAgent.OnFailedToReceiveAdMoreApps("Default", NoService);
-	}
-	static void RewardedVideo(string call)
-	{
-		Debug.Log("Chartboost: " + call);
-		if (ChartboostAdAgent.OnFailedToReceiveAdRewardedVideo != null) ChartboostAdAgent.OnFailedToReceiveAdRewardedVideo("Default", NoService);
-	}
+	static void Interstitial(string call, string location) { Fail(call, location, ChartboostAdAgent.OnFailedToReceiveAdInterstitial); }
+	static void MoreApps(string call) { Fail(call, "Default", ChartboostAdAgent.OnFailedToReceiveAdMoreApps); }
+	static void RewardedVideo(string call) { Fail(call, "Default", ChartboostAdAgent.OnFailedToReceiveAdRewardedVideo); }
 
 	public void LoadInterstitialAd() { Interstitial("LoadInterstitialAd", "Default"); }
 	public void LoadInterstitialAd(bool hide) { Interstitial("LoadInterstitialAd hide=" + hide, "Default"); }
