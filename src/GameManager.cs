@@ -310,9 +310,8 @@ public class GameManager : MonoBehaviour
 		else
 		{
 
-            // The comparison is strict, so coins exactly equal to the price do not buy the skin.
-            // For example, 500 coins with a price of 500 plays the not-enough-gold sound.
-            if (UserData.user.Coins > skinData.skins[SkinSelected].priceInGold)
+            // Coins at least equal to the price buy the skin; fewer play the not-enough-gold sound.
+            if (UserData.user.Coins >= skinData.skins[SkinSelected].priceInGold)
             {
                 // Goes through CoinsCollected so that the labels and the buy-souls button refresh.
                 CoinsCollected -= skinData.skins[SkinSelected].priceInGold;                
@@ -773,27 +772,28 @@ public class GameManager : MonoBehaviour
         // stored.
         if (EncryptedPlayerPrefs.GetString("DailyBonusTime","null") == "null")
         {
-            EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.ToString());
+            EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             DailyBonusPanel.SetActive(true);
         }
 		else
 		{
-            // The time is saved with the default ToString and read back with Parse, both using the
-            // current culture. The bonus shows again once more than DailyBonusHours have passed;
-            // for example, with 24 hours it shows after 25 hours but not after exactly 24.
-            DateTime bonusTime = DateTime.Parse(EncryptedPlayerPrefs.GetString("DailyBonusTime"));
+            // The time is saved and read back in the invariant culture, so a change of the device's
+            // locale does not change how it reads; a time that does not read as one (as one saved in
+            // a locale's own form) counts as long past. The bonus shows again once more than
+            // DailyBonusHours have passed; for example, with 24 hours it shows after 25 hours but not
+            // after exactly 24.
+            DateTime bonusTime;
+            DateTime.TryParse(EncryptedPlayerPrefs.GetString("DailyBonusTime"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out bonusTime);
             TimeSpan difference = DateTime.Now - bonusTime;
             if (difference.TotalHours > DailyBonusHours)
             {
-                EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.ToString());
+                EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 DailyBonusPanel.SetActive(true);
             }
 		}
 
         Skin s = FindSelectedSkin();
-        // Unlike the other places that set skinName, the Arabic name is not passed through
-        // ArabicFixer here.
-        skinName.text = UserData.user.LanguageSelected == User.Languages.Arabic ? s.ArabicName : s.EnglishName;
+        skinName.text = UserData.user.LanguageSelected == User.Languages.Arabic ? ArabicSupport.ArabicFixer.Fix(s.ArabicName) : s.EnglishName;
         SkinChar.renderer.material.mainTexture = s.Texture;
         MhawishMesh.renderer.material.mainTexture = s.Texture;
         SkinChar.GetComponent<SkinnedMeshRenderer>().sharedMesh = s.Mesh;

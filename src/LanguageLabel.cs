@@ -3,6 +3,8 @@ using UnityEngine;
 public class LanguageLabel : MonoBehaviour 
 {
 	public int TextID;
+	// The text this label last shaped for Arabic, and what it was before, so shaped text is never shaped again.
+	string shapedText, unshapedText;
 	
 	// Use this for initialization
 	void Start () 
@@ -22,7 +24,9 @@ public class LanguageLabel : MonoBehaviour
 			myLabel.font=GameManager.Instance.ArabicFont.GetComponent<UIFont>();
 			// Reshapes the Arabic letters for display. The flags are passed as they stand to
 			// ArabicSupport.
+			unshapedText=text;
 			text=ArabicSupport.ArabicFixer.Fix(text,false,true);
+			shapedText=text;
 		}
 		else
 		{
@@ -37,13 +41,20 @@ public class LanguageLabel : MonoBehaviour
 		myLabel.text=text;
 	}
 
+	void OnDestroy ()
+	{
+		GameManager.Instance.LanguageChanged-=gameManager_LanguageChanged;
+	}
+
 	/// <summary>
-	/// Repeats the Start logic on each language change. The subscription is never removed, so a
-	/// destroyed label would stay hooked to GameManager.
+	/// Repeats the Start logic on each language change, starting from the unshaped text where the
+	/// label still shows what it shaped. OnDestroy removes the subscription.
 	/// </summary>
 	void gameManager_LanguageChanged (object sender, System.EventArgs e)
 	{
 		UILabel myLabel = GetComponent<UILabel>();
+		if (myLabel.text == shapedText)
+			myLabel.text = unshapedText;
 		
 		string text = myLabel.text;
 		
@@ -54,7 +65,9 @@ public class LanguageLabel : MonoBehaviour
 		if(GameManager.Instance.UserData.user.LanguageSelected == User.Languages.Arabic)
 		{
 			myLabel.font=GameManager.Instance.ArabicFont.GetComponent<UIFont>();
+			unshapedText=text;
 			text=ArabicSupport.ArabicFixer.Fix(text,false,true);
+			shapedText=text;
 		}
 		else
 		{

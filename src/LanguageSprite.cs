@@ -12,6 +12,11 @@ public class LanguageSprite : MonoBehaviour {
 
 	}
 	
+	void OnDestroy ()
+	{
+		GameManager.Instance.LanguageChanged-=gameManager_LanguageChanged;
+	}
+
 	void gameManager_LanguageChanged (object sender, System.EventArgs e)
 	{
 		ChangeSprite();

@@ -25,9 +25,8 @@ public class ObstacleGenerator : MonoBehaviour
 
 		for(int i = 0; i < 1; i++)
 		{
-			// Integer Range excludes the upper bound, so index runs from 1 to Length - 1 and point
-			// 0 is never picked.
-			int index = UnityEngine.Random.Range(1, ObstaclePoints.Length);
+			// Integer Range excludes the upper bound, so index runs from 0 to Length - 1.
+			int index = UnityEngine.Random.Range(0, ObstaclePoints.Length);
 
 			AddObstacle(ObstaclePoints[index]);
 		}

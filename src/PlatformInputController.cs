@@ -114,7 +114,8 @@ public class PlatformInputController : MonoBehaviour
 	{
 		notTakingHits = false;
 		gameObject.layer = LayerMask.NameToLayer("Character");
-		motor.jumping.baseHeight = originalBaseHeight;
+		// A feather still running keeps its boost.
+		motor.jumping.baseHeight = IsInvoking("RemoveFeatherAura") ? jumpBoost : originalBaseHeight;
 		JumpRelease();
 	}
 
@@ -245,7 +246,8 @@ public class PlatformInputController : MonoBehaviour
 				int radarActiveTime = Collider.GetComponent<Pickup>().PickupActiveTime;
 
                 MagnetUI.fillAmount = 1;
-                StartCoroutine(FillMagnetUI());
+                StopCoroutine("FillMagnetUI");
+                StartCoroutine("FillMagnetUI");
                 MagnetUI.gameObject.SetActive(true);
                 MagnetUI.transform.parent.GetComponent<UIGrid>().Reposition();
 
@@ -271,7 +273,8 @@ public class PlatformInputController : MonoBehaviour
 				int doubleCoinsActiveTime = Collider.GetComponent<Pickup>().PickupActiveTime;
 
                 DoubleUI.fillAmount = 1;
-                StartCoroutine(FillDoubleUI());
+                StopCoroutine("FillDoubleUI");
+                StartCoroutine("FillDoubleUI");
                 DoubleUI.gameObject.SetActive(true);
                 DoubleUI.transform.parent.GetComponent<UIGrid>().Reposition();
 
@@ -295,7 +298,8 @@ public class PlatformInputController : MonoBehaviour
 				int featherActiveTime = Collider.GetComponent<Pickup>().PickupActiveTime;
 
                 FeatherUI.fillAmount = 1;
-                StartCoroutine(FillFeatherUI());
+                StopCoroutine("FillFeatherUI");
+                StartCoroutine("FillFeatherUI");
                 FeatherUI.gameObject.SetActive(true);
                 FeatherUI.transform.parent.GetComponent<UIGrid>().Reposition();
 
@@ -320,7 +324,8 @@ public class PlatformInputController : MonoBehaviour
 				int camelActiveTime = Collider.GetComponent<Pickup>().PickupActiveTime;
 
                 CamelUI.fillAmount = 1;
-                StartCoroutine(FillCamelUI());
+                StopCoroutine("FillCamelUI");
+                StartCoroutine("FillCamelUI");
                 CamelUI.gameObject.SetActive(true);
                 CamelUI.transform.parent.GetComponent<UIGrid>().Reposition();
 
@@ -649,6 +654,9 @@ public class PlatformInputController : MonoBehaviour
 		Dust.particleSystem.Stop();
 		Magnet.SetActive(false);
 		RadarRadius = 0;
+		CancelInvoke("RemoveGoldenAura");
+		CancelInvoke("RemoveDoubleCoins");
+		CancelInvoke("RemoveFeatherAura");
         FeatherUI.gameObject.SetActive(false);
         CamelUI.gameObject.SetActive(false);
         DoubleUI.gameObject.SetActive(false);

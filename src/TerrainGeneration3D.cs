@@ -94,7 +94,7 @@ public class TerrainGeneration3D : MonoBehaviour
 			tc.parent = s1.transform;
 			tc.localPosition = new Vector3(100f, 0f, 35f);
 			tc.eulerAngles = new Vector3(0f, 180f, 0f);
-			CheckpointTotem.animation.Play();
+			tc.animation.Play();
 		}
 		GeneratedPlatforms.Add (s1.GetComponent<Platform> ());
 
@@ -171,8 +171,7 @@ public class TerrainGeneration3D : MonoBehaviour
 			platformID = diff.IDs[randomIndex];
 		}
 		else {
-			// Pieces already on the track are excluded, so the tier must hold at least one other
-			// ID.
+			// Pieces already on the track are excluded, unless the tier holds no other ID.
 			platformID = SelectRandomElement (diff.IDs, GetGeneratedIDs ());
 		}
 
@@ -263,14 +262,15 @@ public class TerrainGeneration3D : MonoBehaviour
 	public int SelectRandomElement (List<int> allowedElements)
 	{
 		// pick a random element from the list.
-		System.Random randomizer = new System.Random();
-		int chosenElementIndex = randomizer.Next(allowedElements.Count);
+		int chosenElementIndex = Random.Range(0, allowedElements.Count);
 		return allowedElements[chosenElementIndex];
 	}
 
 	public int SelectRandomElement (List<int> allElements, List<int> excludedElements)
 	{
 		List<int> allowedElements = CollectAllowedElements(allElements, excludedElements);
+		if (allowedElements.Count == 0)
+			allowedElements = allElements;
 		return SelectRandomElement(allowedElements);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +28,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SkinsAreBoughtWithMoreGoldThanThePriceThenSelectedAndSaved()
+	public void SkinsAreBoughtWithGoldOfAtLeastThePriceThenSelectedAndSaved()
 	{
 		using (Game game = new Game("Main", Game.TutorialDone))
 		{
@@ -35,14 +36,14 @@ public class MenuTests
 			Assert.True(game.Manager.SkinsParticles1.activeSelf);
 			Assert.Equal("Knight", game.Label("skinName"));
 			Assert.Equal("500 Gold", game.Label("skinText"));
-			game.Manager.CoinsCollected = 500;
+			game.Manager.CoinsCollected = 499;
 			game.Do("click SelectSkin");
 			Assert.Contains("NotEnoughGold", game.Log);
 			Assert.True(game.Manager.SkinCoinsUI.GetComponent<TweenPosition>().enabled);
-			Assert.Equal(500, game.Manager.CoinsCollected);
-			game.Manager.CoinsCollected = 501;
+			Assert.Equal(499, game.Manager.CoinsCollected);
+			game.Manager.CoinsCollected = 500;
 			game.Do("click SelectSkin");
-			Assert.Equal(1, game.Manager.CoinsCollected);
+			Assert.Equal(0, game.Manager.CoinsCollected);
 			Assert.Equal("Selected", game.Label("skinText"));
 			Assert.Equal("Mesh-Knight", game.Manager.MhawishMesh.GetComponent<SkinnedMeshRenderer>().sharedMesh.name);
 			game.Do("click PrevSkinChar");
@@ -81,6 +82,9 @@ public class MenuTests
 	{
 		using (Game game = new Game("Main", Game.TutorialDone))
 		{
+			UILabel authored = new GameObject("Authored").AddComponent<UILabel>();
+			authored.text = "مرحبا 5";
+			authored.gameObject.AddComponent<LanguageLabel>();
 			game.Do("wait 0.5", "click ViewComic", "wait 0.1", "click ChangeLanguage");
 			Assert.Equal(ArabicSupport.ArabicFixer.Fix("ابدأ", false, true), game.Label("PlayLabel"));
 			Assert.NotEqual("ابدأ", game.Label("PlayLabel"));
@@ -92,6 +96,19 @@ public class MenuTests
 			game.Do("click ChangeLanguage");
 			Assert.Equal("Play", game.Label("PlayLabel"));
 			Assert.Equal("Running-Language-English", game.Manager.LanguageImage.GetComponent<UISprite>().spriteName);
+			Assert.Equal("مرحبا 5", authored.text);
+			game.Do("click ChangeLanguage");
+			Assert.Equal(ArabicSupport.ArabicFixer.Fix("مرحبا 5", false, true), authored.text);
+
+			// A destroyed label, sprite or texture no longer follows the language.
+			UILabel label = Game.Find("PlayLabel").GetComponent<UILabel>();
+			UISprite sprite = game.Manager.LanguageImage.GetComponent<UISprite>();
+			UITexture page = Game.Find("Page1").GetComponent<UITexture>();
+			foreach (Component c in new Component[] { label, sprite, page }) UnityEngine.Object.Destroy(c.gameObject);
+			game.Do("click ChangeLanguage");
+			Assert.Equal(ArabicSupport.ArabicFixer.Fix("ابدأ", false, true), label.text);
+			Assert.Equal("Running-Language-Arabic", sprite.spriteName);
+			Assert.Equal("Comic-Arabic", page.mainTexture.name);
 		}
 	}
 
@@ -208,11 +225,11 @@ public class MenuTests
 		using (Game game = new Game("Main"))
 		{
 			game.Do("wait 0.1");
-			EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.AddHours(-23).ToString());
+			EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.AddHours(-23).ToString(CultureInfo.InvariantCulture));
 			Application.LoadLevel("Main");
 			game.Do("wait 0.1");
 			Assert.False(game.Manager.DailyBonusPanel.activeSelf);
-			EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.AddHours(-25).ToString());
+			EncryptedPlayerPrefs.SetString("DailyBonusTime", DateTime.Now.AddHours(-25).ToString(CultureInfo.InvariantCulture));
 			Application.LoadLevel("Main");
 			game.Do("wait 0.1");
 			Assert.True(game.Manager.DailyBonusPanel.activeSelf);

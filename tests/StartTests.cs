@@ -97,7 +97,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void FirstLaunchTakesTheSystemLanguage()
+	public void FirstLaunchTakesTheSystemLanguageAndTheDailyBonusTimeReadsTheSameInAnotherLocale()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		try
@@ -108,6 +108,10 @@ public class StartTests
 				game.Do("wait 0.5");
 				Assert.Equal(User.Languages.Arabic, game.Manager.UserData.user.LanguageSelected);
 				Assert.Equal(ArabicSupport.ArabicFixer.Fix("ابدأ", false, true), game.Label("PlayLabel"));
+				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				Application.LoadLevel("Main");
+				game.Do("wait 0.1");
+				Assert.False(game.Manager.DailyBonusPanel.activeSelf);
 			}
 		}
 		finally { CultureInfo.CurrentCulture = culture; }

@@ -42,6 +42,10 @@ public class TerrainTests
 				}
 				created = (created + 1) % terrain.CheckpointEvery;
 			}
+			// A tier whose only platform is on the track already gives it again.
+			terrain.DifficultyElements[1].IDs = new List<int> { 6 };
+			for (int i = 0; i < 4; i++) terrain.UpdateTerrain(0, 0);
+			Assert.Equal(2, terrain.GeneratedPlatforms.FindAll(p => p.PlatformID == 6).Count);
 		}
 	}
 
@@ -81,13 +85,21 @@ public class TerrainTests
 				{
 					if (child.name == "Cactus(Clone)") continue;
 					placed++;
-					Assert.NotSame(generator.ObstaclePoints[0], point);
 					PointTypeEnum kind = point.GetComponent<PointType>().Type;
 					string expected = kind == PointTypeEnum.DoubleJump ? "TallRock" : kind == PointTypeEnum.Fly ? "LongPit" : "Rock";
 					Assert.Equal(expected + "(Clone)", child.name);
 				}
 			Assert.Equal(1, placed);
 			Assert.NotNull(generator.ObstaclePoints[0].transform.FindChild("Cactus(Clone)"));
+
+			// A generator of a single point puts its obstacle there.
+			Transform ground = generator.ObstaclePoints[1].transform;
+			int before = ground.childCount;
+			ObstacleGenerator single = new GameObject("Single").AddComponent<ObstacleGenerator>();
+			single.GroundObstaclePrefabs = generator.GroundObstaclePrefabs;
+			single.ObstaclePoints = new[] { ground.gameObject };
+			game.Do("wait 0.1");
+			Assert.Equal(before + 1, ground.childCount);
 		}
 	}
 

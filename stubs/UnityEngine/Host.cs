@@ -10,7 +10,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal class Pending { public MonoBehaviour owner; public string method; public double at; public long order; }
-		class Routine { public MonoBehaviour owner; public IEnumerator steps; public double at; public long frame; }
+		class Routine { public MonoBehaviour owner; public IEnumerator steps; public string name; public double at; public long frame; }
 
 		public const float FrameTime = 0.02f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -112,9 +112,9 @@ namespace UnityEngine
 				if (r.frame < frame && r.at <= clock + 1E-9 && routines.Contains(r)) Step(r);
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator steps)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator steps, string name = null)
 		{
-			Routine r = new Routine { owner = owner, steps = steps };
+			Routine r = new Routine { owner = owner, steps = steps, name = name };
 			routines.Add(r);
 			Step(r);
 			return new Coroutine();
@@ -130,6 +130,9 @@ namespace UnityEngine
 			r.at = r.steps.Current is WaitForSeconds w ? clock + w.seconds : clock;
 		}
 
+		/// <summary>Stops the coroutines that the behaviour started by this method name.</summary>
+		internal static void StopRoutines(MonoBehaviour owner, string name) { routines.RemoveAll(r => r.owner == owner && r.name == name); }
+
 		/// <summary>Calls a message by name on a behaviour or asset, with the value where the method takes one.</summary>
 		internal static void Call(object target, string name, object value)
 		{
@@ -139,7 +142,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 		}
 
-		static MethodInfo Method(Type type, string name)
+		internal static MethodInfo Method(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
 			MethodInfo found;
@@ -214,6 +217,7 @@ namespace UnityEngine
 			if (go.destroyed) return;
 			foreach (Transform child in go.transform) DestroyObject(child.gameObject);
 			if (go.activeInHierarchy) SleepObject(go);
+			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.awoken) Call(b, "OnDestroy", null);
 			go.destroyed = true;
 			foreach (Component c in go.components) { c.destroyed = true; Forget(c); }
 			objects.Remove(go);

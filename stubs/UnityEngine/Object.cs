@@ -37,7 +37,7 @@ namespace UnityEngine
 			else if (o is Transform t) Host.DestroyObject(t.gameObject);
 			else if (o is Component c)
 			{
-				if (c is MonoBehaviour b) Host.Sleep(b);
+				if (c is MonoBehaviour b) { Host.Sleep(b); if (b.awoken) Host.Call(b, "OnDestroy", null); }
 				c.gameObject.components.Remove(c);
 				Host.Forget(c);
 				c.destroyed = true;
@@ -181,7 +181,10 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = methodName, at = Host.clock + time, order = Host.invokeOrder++ }); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
+		public bool IsInvoking(string methodName) { return Host.invokes.Exists(p => p.owner == this && p.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName) { return Host.StartRoutine(this, (IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null), methodName); }
+		public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
 	}
 
 	public class ScriptableObject : Object
