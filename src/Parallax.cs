@@ -46,7 +46,7 @@ public class Parallax : MonoBehaviour {
 			// frame.
 			Vector3 v = Vector3.MoveTowards(transform.position, transform.position + transform.right, (Time.deltaTime * speed));
 	        
-			float y3 = camTransform.position.y - camY;
+			float camDeltaY = camTransform.position.y - camY;
 			if(moveInY)
 			{
 				transform.position = new Vector3(v.x, v.y, v.z);
@@ -55,7 +55,7 @@ public class Parallax : MonoBehaviour {
 			{
 				// Keeps the starting height plus however far the camera has moved vertically since
 				// Start.
-				transform.position = new Vector3(v.x, y + y3, v.z);
+				transform.position = new Vector3(v.x, y + camDeltaY, v.z);
 			}
 
 			if(Debuging)

@@ -598,7 +598,7 @@ public class PlatformInputController : MonoBehaviour
 
 		// Restart cost follows Fibonacci: the nth restart costs Fib(n), and the next required
 		// amount is Fib(n+1), giving 1, 1, 2, 3, 5 over successive restarts.
-		int tutorialSouls = Fibonacci(numberOfRestarts);
+		int restartCost = Fibonacci(numberOfRestarts);
 		numberOfRestarts++;
         GameManager.Instance.RequiredSouls = Fibonacci(numberOfRestarts);
 
@@ -607,7 +607,7 @@ public class PlatformInputController : MonoBehaviour
 		prevDistance = TerrainGenerator.Checkpoint.DistanceReached;
 		GameManager.Instance.Distance = prevDistance;
         TerrainGenerator.RestartFromLastCheckpoint(true, tutorialDone);
-        GameManager.Instance.Souls -= tutorialSouls;
+        GameManager.Instance.Souls -= restartCost;
         GameManager.Instance.scoreAudioPlayed = false;
         InitCharacter();
 	}

@@ -16,9 +16,9 @@ public class PointType : MonoBehaviour
         //if prefab attached, instantiate and parent
         if(Prefab)
         {
-			GameObject temp = Instantiate(Prefab) as GameObject;
-			temp.transform.position = transform.position;
-			temp.transform.parent = transform;
+			GameObject prefabInstance = Instantiate(Prefab) as GameObject;
+			prefabInstance.transform.position = transform.position;
+			prefabInstance.transform.parent = transform;
         }
     }
 
