@@ -54,7 +54,7 @@ public class DataKeeper
 				field.SetValue(userInfo, EncryptedPlayerPrefs.GetInt(field.Name));
 			
 			else if(field.FieldType.IsEnum == true)
-				field.SetValue(userInfo, (int)EncryptedPlayerPrefs.GetInt(field.Name));
+				field.SetValue(userInfo, EncryptedPlayerPrefs.GetInt(field.Name));
 			
 			else if (field.FieldType == typeof(float)) 
 				field.SetValue(userInfo, EncryptedPlayerPrefs.GetFloat(field.Name));

@@ -83,14 +83,9 @@ public class LanguageLabel : MonoBehaviour
 	public string ConvertToWesternArabicNumerals(string input)
 	{
 
-		System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-		System.Text.Decoder utf8Decode = encoding.GetDecoder();
 		System.Text.StringBuilder Final_Output = new System.Text.StringBuilder();
-		char[] unknownConvertedChar = new char[1];
 		
-		char[] inputString = input.ToCharArray();
-		
-		foreach (char item in inputString)
+		foreach (char item in input)
 		{
 			if (char.IsDigit(item))
 			{

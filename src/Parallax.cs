@@ -49,7 +49,7 @@ public class Parallax : MonoBehaviour {
 			float camDeltaY = camTransform.position.y - camY;
 			if(moveInY)
 			{
-				transform.position = new Vector3(v.x, v.y, v.z);
+				transform.position = v;
 			}
 			else
 			{

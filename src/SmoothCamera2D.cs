@@ -25,8 +25,7 @@ public class SmoothCamera2D : MonoBehaviour {
 			// This is the gap between the target plus Offset and the screen centre at the target's
 			// depth. Adding it puts the target there every frame.
 			Vector3 difference = targetPosition + Offset - GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0.5f, 0.5f, point.z));
-			Vector3 final = transform.position + difference;
-			transform.position = final;
+			transform.position += difference;
 
 		}
 	}
