@@ -36,6 +36,6 @@ public class Coin : MonoBehaviour {
 
 	void Update () {
 
-		transform.RotateAround (new Vector3(0f, 1f, 0f), randomAngle * Time.deltaTime);
+		transform.RotateAround (Vector3.up, randomAngle * Time.deltaTime);
 	}
 }

@@ -105,7 +105,7 @@ public class PlatformInputController : MonoBehaviour
 		Dust.particleSystem.Play();
         NGUITools.PlaySound(WalkSound, 1f, true);
 		motor.characterAnimation.ChangeAnimationState(CharacterAnimationState.RunAfterDeath);
-		directionVector = new Vector3(1, 0, 0);
+		directionVector = Vector3.right;
 		GameManager.Instance.EnableInGameUI();
 		GameManager.Instance.StartMovingParallax();
 	}
@@ -140,7 +140,7 @@ public class PlatformInputController : MonoBehaviour
 				GameManager.Instance.StopMovingParallax();
                 //hit audio
                 NGUITools.PlaySound(HitSound);
-				directionVector = new Vector3(0, 0, 0);
+				directionVector = Vector3.zero;
 
 				if(Collider.gameObject.name == "Obstacle")
 				{
@@ -558,7 +558,7 @@ public class PlatformInputController : MonoBehaviour
 		CountDown.SetActive(false);
 		Dust.particleSystem.Play();
 		motor.characterAnimation.ChangeAnimationState(CharacterAnimationState.RunAfterDeath);
-		directionVector = new Vector3(1, 0, 0);
+		directionVector = Vector3.right;
 		gameObject.layer = LayerMask.NameToLayer("Character");
         collider.enabled = true;
     }
@@ -620,7 +620,7 @@ public class PlatformInputController : MonoBehaviour
 
         motor.movement.velocity = Vector3.zero;
 
-        directionVector = new Vector3(0, 0, 0);
+        directionVector = Vector3.zero;
         numberOfRestarts = 1;
         GameManager.Instance.RequiredSouls = 1;
 		prevDistance = 0;
@@ -692,7 +692,7 @@ public class PlatformInputController : MonoBehaviour
 		Dust.particleSystem.Play();
 
 		motor.characterAnimation.ChangeAnimationState(CharacterAnimationState.RunAfterDeath);
-        directionVector = new Vector3(1, 0, 0);
+        directionVector = Vector3.right;
 		collider.enabled = true;
 		gameObject.layer = LayerMask.NameToLayer("Character");
 	}
